@@ -26,6 +26,7 @@ public class AttackableItem : ActivatableItem {
         // Melee hits need the target in range; bow hits skip that check because arrows arrive by
         // collision.
         if (!GetComponent<GlowingModel>().inRange && tool != Tool.Type.Bow) return 0;
+        int before = this.amount;
         // Writes the field, not Amount, so no property notification fires; health is clamped at 0.
         this.amount = Mathf.Max(0, this.amount - amount);
         if (onRecieveDamage != null) {
@@ -34,9 +35,8 @@ public class AttackableItem : ActivatableItem {
         if (this.amount <= 0) {
             Die();
         }
-        // Returns the damage actually taken only when health started at 0; otherwise it is amount
-        // minus the health left.
-        return amount - this.amount;
+        // Returns the health lost, so a hit on a dead target returns 0.
+        return before - this.amount;
     }
 
     void Die() {

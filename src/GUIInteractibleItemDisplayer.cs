@@ -23,7 +23,7 @@ public class GUIInteractibleItemDisplayer : MonoBehaviour {
 				description.gameObject.SetActive (true);
 
 				if (value is ResourceItem) {
-					if ((((ResourceItem)value)).Type == GameResource.Wood) {
+					if ((((ResourceItem)value)).Type == Inventory.Tool.Type.Axe) {
 						text.text = "Tree.";
 						// Every non-spider item needs a GlowingModel. When out of range, only the
 						// heading stays visible.

@@ -43,6 +43,16 @@ namespace UnityEngine.Events.Properties {
 			_interface = this;
 		}
 		
+		/// <summary>
+		/// The property given, or a new one when there is none yet.
+		/// </summary>
+		public static SubscribableProperty CreateAndGet(SubscribableProperty property) {
+			if (property == null) {
+				property = new SubscribableProperty();
+			}
+			return property;
+		}
+		
 		public bool HasProperty(string propertyName) {
 			return properties.Contains(propertyName);
 		}
