@@ -353,7 +353,7 @@ public static class Scenes {
     static T Item<T>(string name, float heading, GameObject player, Material[] glow) where T : ActivatableItem {
         var go = new GameObject(name);
         go.transform.position = new Vector3(0, 1, 0) + Quaternion.Euler(0, heading, 0) * new Vector3(0, 0, 2.5f);
-        go.AddComponent<BoxCollider>().size = new Vector3(1, 3, 1);
+        go.AddComponent<BoxCollider>().size = new Vector3(0.8f, 3, 0.8f);
         go.AddComponent<MeshRenderer>().sharedMaterial = glow[0];
         var model = go.AddComponent<GlowingModel>();
         model.player = player.transform;

@@ -98,7 +98,7 @@ namespace UnityEngine {
 
     public static class Physics {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>(), contacts = new HashSet<(Collider, Collider)>();
 
         internal static Collider[] Colliders() { return Engine.Active<Collider>(); }
 
@@ -124,6 +124,7 @@ namespace UnityEngine {
         /// </summary>
         internal static void Step() {
             float dt = Time.fixedDeltaTime;
+            var now = new HashSet<(Collider, Collider)>();
             foreach (var body in Engine.Active<Rigidbody>()) {
                 if (body.useGravity) body.velocity += gravity * dt;
                 var move = body.velocity * dt;
@@ -131,14 +132,17 @@ namespace UnityEngine {
                 if (own != null && Cast(body.transform.position, move.normalized, move.magnitude, own.bounds.size, body.gameObject, out var hit)) {
                     body.transform.position += move.normalized * hit.distance;
                     body.velocity = Vector3.zero;
+                    now.Add((own, hit.collider));
+                    if (contacts.Contains((own, hit.collider))) continue;
                     Engine.SendAll(body.gameObject, "OnCollisionEnter", new Collision(hit.collider));
                     Engine.SendAll(hit.collider.gameObject, "OnCollisionEnter", new Collision(own));
                 } else {
                     body.transform.position += move;
                 }
             }
+            contacts = now;
             foreach (var agent in Engine.Active<NavMeshAgent>()) agent.Step(dt);
-            var now = new HashSet<(Collider, Collider)>();
+            now = new HashSet<(Collider, Collider)>();
             var colliders = Colliders();
             foreach (var trigger in colliders.Where(c => c.isTrigger))
                 foreach (var other in colliders.Where(c => !c.isTrigger && c.gameObject != trigger.gameObject)) {
