@@ -41,7 +41,9 @@ public static class Scenes {
         string[] counts = { "Wood", "Stone", "Iron", "Hitpoints", "Exhaustion", "Water", "Food", "Planks", "Arrows" };
         var binders = new PropertyBinder[counts.Length + 1];
         for (int i = 0; i < counts.Length; i++) binders[i] = Bind(Ui<Text>(counts[i], hud), "text", counts[i]);
-        binders[counts.Length] = Bind(binders[0].gameObject.AddComponent<GUIMarker>(), "Activate", "Wood");
+        var marker = binders[0].gameObject.AddComponent<GUIMarker>();
+        marker.enabled = false;
+        binders[counts.Length] = Bind(marker, "Activate", "Wood");
         var blockageHealth = Ui<Slider>("BlockageHealth", hud);
         blockageHealth.maxValue = 20;
         var blockageBinder = Bind(blockageHealth, "value", "Amount");
@@ -264,7 +266,9 @@ public static class Scenes {
         var pulse = hint.gameObject.AddComponent<TimerEvent>();
         pulse.inTime = 2;
         pulse.repeat = 3;
-        pulse.action.AddPersistentListener(hint.gameObject.AddComponent<GUIMarker>(), "set_Activate", "hint");
+        var hintMarker = hint.gameObject.AddComponent<GUIMarker>();
+        hintMarker.enabled = false;
+        pulse.action.AddPersistentListener(hintMarker, "set_Activate", "hint");
         var hide = hint.gameObject.AddComponent<TimerEvent>();
         hide.inTime = 8;
         hide.action.AddPersistentListener(hint.gameObject, "SetActive", false);

@@ -39,7 +39,7 @@ namespace UnityEngine {
 
         /// <summary>Forgets every object, timer, input and preference, for a fresh start.</summary>
         public static void Reset() {
-            foreach (var g in objects) g.destroyed = true;
+            foreach (var g in objects) foreach (var o in g.components.Append<Object>(g)) o.destroyed = true;
             objects.Clear(); coroutines.Clear(); invocations.Clear(); starting.Clear(); doomed.Clear();
             sceneToLoad = -1; quitting = false; now = 0;
             Time.timeScale = 1; Time.frameCount = 0;
