@@ -209,7 +209,10 @@ public static class Scenes {
         var checker = hud.gameObject.AddComponent<GUIInteractionChecker>();
         checker.caster = caster;
         checker.displayer = displayer;
+        displayer.gameObject.SetActive(false);
 
+        // The action button hands what is in view to the player: an argument found at the time of
+        // the tap, which a persistent call can't carry, so the loader adds it as a listener.
         Button("action", hud, null, null).onClick.AddListener(delegate { inventory.Activate(caster.InActiveView()); });
         Button("eat", hud, inventory, "Eat");
         Button("drink", hud, inventory, "Drink");
