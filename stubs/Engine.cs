@@ -37,10 +37,10 @@ namespace UnityEngine {
             internal Invocation(MonoBehaviour owner, string method, double time) { this.owner = owner; this.method = method; this.time = time; }
         }
 
-        /// <summary>Forgets every object, timer, input and preference, for a fresh start.</summary>
+        /// <summary>Forgets every object, input and preference, for a fresh start; LoadScene follows.</summary>
         public static void Reset() {
             foreach (var g in objects) foreach (var o in g.components.Append<Object>(g)) o.destroyed = true;
-            objects.Clear(); coroutines.Clear(); invocations.Clear(); starting.Clear(); doomed.Clear();
+            objects.Clear();
             sceneToLoad = -1; quitting = false; now = 0;
             Time.timeScale = 1; Time.frameCount = 0;
             Input.Reset();
