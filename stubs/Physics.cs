@@ -107,12 +107,15 @@ namespace UnityEngine {
             return Cast(origin, direction.normalized, maxDistance, Vector3.zero, null, out hitInfo);
         }
 
+        /// <summary>A ray, or with a body (skip) the sweep of its box, which meets what it starts inside.</summary>
         static bool Cast(Vector3 origin, Vector3 direction, float maxDistance, Vector3 grow, GameObject skip, out RaycastHit hit) {
             hit = default(RaycastHit);
             foreach (var c in Colliders()) {
                 var b = c.bounds;
                 b.size += grow;
-                if (!c.isTrigger && c.gameObject != skip && !b.Contains(origin) && b.IntersectRay(origin, direction, out float d)
+                float d = 0;
+                bool inside = b.Contains(origin);
+                if (!c.isTrigger && c.gameObject != skip && (skip != null && inside || !inside && b.IntersectRay(origin, direction, out d))
                     && d <= maxDistance && (hit.collider == null || d < hit.distance))
                     hit = new RaycastHit { collider = c, point = origin + direction * d, distance = d };
             }

@@ -104,6 +104,9 @@ public class JobTests {
         Assert.Equal(33, spider.Amount);
         Assert.Equal(9, Play.Tool(Tool.Type.Bow).Durability);
         Assert.Empty(Object.FindObjectsOfType<Arrow>());
+        Play.Do("wait 6; tap action; wait 1");
+        Assert.True((spider.transform.position - Play.Player.transform.position).magnitude < 3.5f);
+        Assert.Equal(26, spider.Amount);
     }
 
     [Fact]
