@@ -211,9 +211,7 @@ public static class Scenes {
         checker.displayer = displayer;
         displayer.gameObject.SetActive(false);
 
-        // The action button hands what is in view to the player: an argument found at the time of
-        // the tap, which a persistent call can't carry, so the loader adds it as a listener.
-        Button("action", hud, null, null).onClick.AddListener(delegate { inventory.Activate(caster.InActiveView()); });
+        Button("action", hud, caster, "ActivateInView");
         Button("eat", hud, inventory, "Eat");
         Button("drink", hud, inventory, "Drink");
         foreach (var type in new[] { Tool.Type.Axe, Tool.Type.Hammer, Tool.Type.Pickaxe, Tool.Type.Sword, Tool.Type.Bow }) {

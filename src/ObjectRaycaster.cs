@@ -14,4 +14,11 @@ public class ObjectRaycaster : MonoBehaviour {
 		}
 		return null;
 	}
+
+	/// <summary>
+	/// Hands what is in view to the player; the action button calls it.
+	/// </summary>
+	public void ActivateInView() {
+		PlayerInventoryInterface.self.Activate(InActiveView());
+	}
 }
