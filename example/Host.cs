@@ -86,6 +86,19 @@ public static class Host {
         return string.Join("  ", counts.Select(c => c + " " + Shown(c))) + "\n"
             + "Tool " + player.SelectedTool + "  |  View: " + view + "\n"
             + string.Format(CultureInfo.InvariantCulture, "Time of day {0:F3}  |  Player at {1} heading {2:F0}",
-                DayTimeController.self.time, player.transform.position, player.transform.rotation.eulerAngles.y);
+                DayTimeController.self.time, player.transform.position, player.transform.rotation.eulerAngles.y)
+            + CraftMenu();
+    }
+
+    /// <summary>While the craft menu is open: its tool and item, the durability, the shown cost slots
+    /// (a hidden one is "-") and the shown buttons.</summary>
+    static string CraftMenu() {
+        if (UnityEngine.Object.FindObjectOfType<GUICraftMenu>() == null) return "";
+        var dure = Find<Slider>("ToolDurability");
+        return "\nCraft menu: " + Shown("ToolName") + (dure == null ? "" : " [" + dure.value + "/" + dure.maxValue + "]")
+            + string.Concat(new[] { "Cost", "Upgrade", "Repair", "ItemCost" }.Select(
+                slots => "  " + slots + " " + string.Join("/", Enumerable.Range(0, 3).Select(i => Shown(slots + i)))))
+            + "  |  " + Shown("ItemName") + "  |  Buttons: "
+            + string.Join(", ", new[] { "craftTool", "upgrade", "repair", "craftItem" }.Where(b => Find<Button>(b) != null));
     }
 }

@@ -62,13 +62,15 @@ public class GUICraftMenu : MonoBehaviour {
 				// The cost array must have at least one entry. Slots 1 and 2 are shown only when
 				// the entry exists and is non-zero.
 				ToolCost [0].text = cost [0].Value.ToString ();
-				if ((cost.Length > 1) && (cost [1].Value != 0))
+				if ((cost.Length > 1) && (cost [1].Value != 0)) {
 					this.ToolCost [1].text = cost [1].Value.ToString ();
-				else
+					ToolCost [1].SetActive (true);
+				} else
 					ToolCost [1].SetActive (false);
-				if ((cost.Length > 2) && (cost [2].Value != 0))
+				if ((cost.Length > 2) && (cost [2].Value != 0)) {
 					this.ToolCost [2].text = cost [2].Value.ToString ();
-				else
+					ToolCost [2].SetActive (true);
+				} else
 					ToolCost [2].SetActive (false);
 
 				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level 1";
@@ -83,13 +85,15 @@ public class GUICraftMenu : MonoBehaviour {
 
 				Inventory.GameResource[] upgr = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].UpgradeCost;
 				ToolUpgrade [0].text = upgr [0].Value.ToString ();
-				if ((upgr.Length > 1) && (upgr [1].Value != 0))
+				if ((upgr.Length > 1) && (upgr [1].Value != 0)) {
 					this.ToolUpgrade [1].text = upgr [1].Value.ToString ();
-				else
+					ToolUpgrade [1].SetActive (true);
+				} else
 					ToolUpgrade [1].SetActive (false);
-				if ((upgr.Length > 2) && (upgr [2].Value != 0))
+				if ((upgr.Length > 2) && (upgr [2].Value != 0)) {
 					this.ToolUpgrade [2].text = upgr [2].Value.ToString ();
-				else
+					ToolUpgrade [2].SetActive (true);
+				} else
 					ToolUpgrade [2].SetActive (false);
 
 				Inventory.GameResource[] fix = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].RepairCost;
@@ -99,17 +103,23 @@ public class GUICraftMenu : MonoBehaviour {
 					this.repairButton.gameObject.SetActive (false);
 				else {
 					ToolRepair [0].text = fix [0].Value.ToString ();
-					if ((fix.Length > 1) && (fix [1].Value != 0))
+					if ((fix.Length > 1) && (fix [1].Value != 0)) {
 						this.ToolRepair [1].text = fix [1].Value.ToString ();
-					else
+						ToolRepair [1].SetActive (true);
+					} else
 						ToolRepair [1].SetActive (false);
-					if ((fix.Length > 2) && (fix [2].Value != 0))
+					if ((fix.Length > 2) && (fix [2].Value != 0)) {
 						this.ToolRepair [2].text = fix [2].Value.ToString ();
-					else
+						ToolRepair [2].SetActive (true);
+					} else
 						ToolRepair [2].SetActive (false);
 				}
 				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level " + PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Level.ToString ();
 			} else {
+				dure.gameObject.SetActive (true);
+				dure.maxValue = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].MaxDurability;
+				this.dure.value = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Durability;
+
 				upgradeButton.SetActive (false);
 				repairButton.SetActive (true);
 				craftButton.SetActive (false);
@@ -119,13 +129,15 @@ public class GUICraftMenu : MonoBehaviour {
 					this.repairButton.gameObject.SetActive (false);
 				else {
 					ToolRepair [0].text = fix [0].Value.ToString ();
-					if ((fix.Length > 1) && (fix [1].Value != 0))
+					if ((fix.Length > 1) && (fix [1].Value != 0)) {
 						this.ToolRepair [1].text = fix [1].Value.ToString ();
-					else
+						ToolRepair [1].SetActive (true);
+					} else
 						ToolRepair [1].SetActive (false);
-					if ((fix.Length > 2) && (fix [2].Value != 0))
+					if ((fix.Length > 2) && (fix [2].Value != 0)) {
 						this.ToolRepair [2].text = fix [2].Value.ToString ();
-					else
+						ToolRepair [2].SetActive (true);
+					} else
 						ToolRepair [2].SetActive (false);
 				}
 				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level 5";
@@ -154,13 +166,15 @@ public class GUICraftMenu : MonoBehaviour {
 			// Item costs come from the item type, not from the player's inventory.
 			Inventory.GameResource[] cost = Inventory.InventoryExtensions.Cost ((Inventory.Misc.Type)value);
 			ItemCost [0].text = cost [0].Value.ToString ();
-			if ((cost.Length > 1) && (cost [1].Value != 0))
+			if ((cost.Length > 1) && (cost [1].Value != 0)) {
 				this.ItemCost [1].text = cost [1].Value.ToString ();
-			else
+				ItemCost [1].SetActive (true);
+			} else
 				ItemCost [1].SetActive (false);
-			if ((cost.Length > 2) && (cost [2].Value != 0))
+			if ((cost.Length > 2) && (cost [2].Value != 0)) {
 				this.ItemCost [2].text = cost [2].Value.ToString ();
-			else
+				ItemCost [2].SetActive (true);
+			} else
 				ItemCost [2].SetActive (false);
 		}
 	}

@@ -165,6 +165,22 @@ public class JobTests {
     }
 
     [Fact]
+    public void CraftMenuShowsALevelFiveToolsDurabilityAndCostSlotsAnEarlierTabHid() {
+        Play.Start("Resource.Wood=100", "Resource.Stone=100", "Resource.Iron=100", "Tools.Bow.Level=5", "Tools.Bow.Durability=30");
+        Play.Do("tap craft; tap hammerTab; tap swordTab");
+        Assert.True(Play.Find("Cost2").activeSelf);
+        Assert.Equal("5", Shown("Cost2"));
+        Play.Do("tap bowTab");
+        Assert.True(Play.Find("ToolDurability").activeSelf);
+        Assert.Equal(30, Play.Get<Slider>("ToolDurability").value);
+        Play.Do("tap repair");
+        Assert.Equal(50, Play.Tool(Tool.Type.Bow).Durability);
+        Assert.False(Play.Find("repair").activeSelf);
+        Play.Do("tap plankTab; tap arrowTab");
+        Assert.True(Play.Find("ItemCost1").activeSelf);
+    }
+
+    [Fact]
     public void DisplayerAndGlowShowWhatIsInViewAndInRange() {
         Play.Start();
         Play.Do("wait 0.5");
