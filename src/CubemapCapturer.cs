@@ -49,9 +49,11 @@ public class CubemapCapturer : MonoBehaviour
             // Reversing the pixel array flips each face along both axes before encoding.
             texture2D.SetPixels(cubemap.GetPixels((CubemapFace)i).Reverse().ToArray());
             byte[] texBytes = texture2D.EncodeToPNG();
+            Destroy(texture2D);
 
             var path = @"d:\Source\Dropbox\Public\" + fileName + "_" + i  + ".png";
             System.IO.File.WriteAllBytes(path, texBytes);
         }
+        Destroy(cubemap);
     }
 }

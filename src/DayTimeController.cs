@@ -85,12 +85,15 @@ public class DayTimeController : MonoBehaviour {
 
     void Skip()
     {
-        // Placed just before sunrise so the next Update raises OnSunrise.
+        // Placed just before sunrise so the next Update raises OnSunrise; a night that wraps past 1
+        // is left as the wrap would leave it.
+        if (sunrise < sunset && time > sunset) flag = flag2 = false;
         time = sunrise - 0.0001f;
     }
 
 	public bool SkipNight(float intime) {
-		if(time > sunset && time < sunrise){
+		// A night longer than the day wraps past 1, so it lies after sunset or before sunrise.
+		if(sunset < sunrise ? time > sunset && time < sunrise : time > sunset || time < sunrise){
 
 			// Skip is called by name after intime seconds.
 			Invoke("Skip", intime);

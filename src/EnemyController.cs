@@ -73,11 +73,12 @@ public class EnemyController : MonoBehaviour {
 
 	private void Die () {
 		// The Dead flag keeps a second call from retriggering the death animation. Disabling the
-		// component stops FixedUpdate.
+		// component stops FixedUpdate, so the agent is stopped here.
 		if (animator.GetBool ("Dead"))
 			return;
 		animator.SetTrigger ("Die");
 		animator.SetBool ("Dead", true);
+		GetComponent<UnityEngine.NavMeshAgent> ().enabled = false;
 		this.enabled = false;
 	}
 

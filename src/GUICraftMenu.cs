@@ -162,7 +162,7 @@ public class GUICraftMenu : MonoBehaviour {
 				break;
 			}
 			ItemName.text = ((Inventory.Misc.Type)value).ToString ();
-			craftButton.SetActive (false);
+			craftItemButton.SetActive (true);
 			// Item costs come from the item type, not from the player's inventory.
 			Inventory.GameResource[] cost = Inventory.InventoryExtensions.Cost ((Inventory.Misc.Type)value);
 			ItemCost [0].text = cost [0].Value.ToString ();

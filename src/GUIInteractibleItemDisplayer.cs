@@ -52,9 +52,9 @@ public class GUIInteractibleItemDisplayer : MonoBehaviour {
 				} else if (value is BreakableItem) {
 					text.text = "Blockage.";
 						if (value.GetComponent<GlowingModel> ().inRange) {
-						// This compares the level of the selected tool, whatever tool it is, with
-						// the blockage level.
-						if (PlayerInventoryInterface.self.SelectedToolLevel < (value as BreakableItem).level) {
+						// This compares the hammer's level, whatever tool is selected, with the
+						// blockage level.
+						if (PlayerInventoryInterface.self [Inventory.Tool.Type.Hammer].Level < (value as BreakableItem).level) {
 							description.text = "You need hammer level " + (value as BreakableItem).level + " to break it";
 						} else {
 							description.text = "Use hammer to break it";

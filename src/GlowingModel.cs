@@ -38,6 +38,8 @@ public class GlowingModel : MonoBehaviour {
         } else {
             GetComponent<Renderer>().material = lowMaterial;
         }
+        // The fresh material gets the current color, which ActiveColor sets only on a change.
+        GetComponent<Renderer>().material.SetInt("_Layer", (int)color);
     }
 
     void Start () {

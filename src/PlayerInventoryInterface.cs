@@ -271,9 +271,9 @@ public class PlayerInventoryInterface :
 		if (reload > 0) {
 			return;
 		}
-		// With the bow, durability drops and the animation plays on every call past the reload
-		// check, including when ShootArrow returns early or no arrow is fired.
+		// With the bow, durability drops and the animation plays only when an arrow is fired.
 		if (this.SelectedTool == Tool.Type.Bow) {
+			if (Arrows == 0) return;
 			ShootArrow();
 			ToolDurabilityDecrement(SelectedTool);
 			_playAnimation();

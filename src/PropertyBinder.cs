@@ -23,7 +23,7 @@ public class PropertyBinder : MonoBehaviour {
 				destination.Value = Convert.ChangeType(o, destination.Type);
 			}
 		} catch (Exception) {
-			Debug.LogError("Unable to convert '" + o.ToString() + "' to '" + destination.Type.ToString() + "'.");
+			Debug.LogError("Unable to convert '" + o + "' to '" + destination.Type.ToString() + "'.");
 		}
 	}
 }

@@ -47,6 +47,8 @@ public class SelfScreen : MonoBehaviour {
 		c.targetTexture = null;
 		
 		var bytes = tex.EncodeToPNG();
+		Destroy(rt);
+		Destroy(tex);
 		File.WriteAllBytes("d:\\Source\\Dropbox\\Public\\screen" + screenNumber.ToString() + ".png", bytes);
 		PlayerPrefs.SetInt("LastScreenshot", screenNumber + 1);
 	}

@@ -95,18 +95,24 @@ public class JobTests {
 
     [Fact]
     public void BowShootsAnArrowThatHurtsTheSpiderFromAfar() {
-        Play.Start("Tools.Bow.Level=1", "Resource.Arrow=10");
+        Play.Start("Tools.Bow.Level=2", "Resource.Arrow=10");
         Play.Do("tap bow; axis Yaw 0.5; wait 0.5; axis Yaw 0; wait 62");
         var spider = Play.Get<AttackableItem>("SpiderBody");
         Assert.True((spider.transform.position - Play.Player.transform.position).magnitude > 8);
         Play.Do("tap action; wait 1");
         Assert.Equal(9, Play.Count("Arrows"));
-        Assert.Equal(33, spider.Amount);
+        Assert.Equal(26, spider.Amount);
         Assert.Equal(9, Play.Tool(Tool.Type.Bow).Durability);
         Assert.Empty(Object.FindObjectsOfType<Arrow>());
         Play.Do("wait 6; tap action; wait 1");
         Assert.True((spider.transform.position - Play.Player.transform.position).magnitude < 3.5f);
-        Assert.Equal(26, spider.Amount);
+        Assert.Equal(12, spider.Amount);
+        // Killed while it chases, it stays where it falls.
+        Play.Do("axis Vertical -1; wait 1; axis Vertical 0; tap action; wait 0.2");
+        Assert.Equal(0, spider.Amount);
+        var fallen = spider.transform.position;
+        Play.Do("wait 2");
+        Assert.Equal(fallen, spider.transform.position);
     }
 
     [Fact]
@@ -142,7 +148,7 @@ public class JobTests {
     [Fact]
     public void CraftMenuCraftsUpgradesRepairsAndMakesItems() {
         Play.Start("Resource.Wood=100", "Resource.Stone=100", "Resource.Iron=100", "Tools.Axe.Durability=4");
-        Play.Do("tap craft; tap hammerTab");
+        Play.Do("tap craft; tap hammerTab; tap plankTab");
         Assert.Equal("Hammer. Level 1", Shown("ToolName"));
         Assert.Equal("10", Shown("Cost0"));
         Play.Do("tap craftTool");

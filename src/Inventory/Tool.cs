@@ -109,11 +109,12 @@ namespace Inventory {
                 GameResource[] rep = new GameResource[list.Length];
                 int t = 0;
                 foreach (var i in list) {
-                    if (i.Value == 0) {
-                        rep[t] = new GameResource(i.TypeID, 0);
+                    if (i.Value <= 0) {
+                        // 0, or the -1 that marks no such level (a level-0 tool), is kept as it is.
+                        rep[t] = new GameResource(i.TypeID, i.Value);
                     } else {
                         // Half the cost scaled by lost durability, e.g. 3 of 10 left and Iron 10
-                        // gives (0.7*10*0.5) = 3; at least 1 unless the entry is 0.
+                        // gives (0.7*10*0.5) = 3; at least 1.
                         int q = (int)((1 - Durability * 1.0f / MaxDurability) * i.Value * 0.5f);
                         rep[t] = new GameResource(i.TypeID, Mathf.Max(q, 1));
                     }
