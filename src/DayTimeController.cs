@@ -35,8 +35,8 @@ public class DayTimeController : MonoBehaviour {
         }
     }
 
-    bool flag;
-    bool flag2;
+    bool sunriseRaised;
+    bool sunsetRaised;
 
     void Awake()
     {
@@ -63,23 +63,23 @@ public class DayTimeController : MonoBehaviour {
         time += delta * Time.deltaTime;
 
         // Each flag lets its event fire once per cycle; both reset when time wraps past 1.
-        if (!flag && time > sunrise)
+        if (!sunriseRaised && time > sunrise)
         {
             OnSunrise.Invoke();
-            flag = true;
+            sunriseRaised = true;
         }
 
-        if (!flag2 && time > sunset)
+        if (!sunsetRaised && time > sunset)
         {
             OnSunset.Invoke();
-            flag2 = true;
+            sunsetRaised = true;
         }
 
         if (time > 1)
         {
             time -= 1;
-            flag = false;
-            flag2 = false;
+            sunriseRaised = false;
+            sunsetRaised = false;
         }
     }
 
@@ -87,7 +87,7 @@ public class DayTimeController : MonoBehaviour {
     {
         // Placed just before sunrise so the next Update raises OnSunrise; a night that wraps past 1
         // is left as the wrap would leave it.
-        if (sunrise < sunset && time > sunset) flag = flag2 = false;
+        if (sunrise < sunset && time > sunset) sunriseRaised = sunsetRaised = false;
         time = sunrise - 0.0001f;
     }
 
