@@ -188,8 +188,7 @@ public class PlayerInventoryInterface :
 		StartCoroutine(ExhaustionTick());
 	}
 	public bool Craft(Misc.Type t) {
-		if (CraftBase(t)) return true;
-		return false;
+		return CraftBase(t);
 	}
 	private void DelayedStart() {
 		SelectedTool = selectedTool;
@@ -235,7 +234,7 @@ public class PlayerInventoryInterface :
 		this[t] = tl;
 	}
 	private void _shootArrow() {
-		var go = Instantiate(ArrowObject.gameObject) as GameObject;
+		var go = Instantiate(ArrowObject.gameObject);
 		go.SetActive(true);
 		// Spawns 2 units ahead of the view and 0.25 to the right.
 		go.transform.position = pov.position + pov.forward * 2 + pov.right * 0.25f;
@@ -334,20 +333,20 @@ public class PlayerInventoryInterface :
 			Attack(null);
 			return;
 		}
-		var go = obj.GetComponent<ActivatableItem>();
-		if (go == null) {
+		var item = obj.GetComponent<ActivatableItem>();
+		if (item == null) {
 			Attack(null);
 			return;
 		}
-		if (go is UseableItem) {
-			UseableUse(go as UseableItem);
+		if (item is UseableItem) {
+			UseableUse(item as UseableItem);
 			return;
 		}
-		if (go is AttackableItem) {
-			Attack(go as AttackableItem);
+		if (item is AttackableItem) {
+			Attack(item as AttackableItem);
 			return;
 		}
-		Use(go);
+		Use(item);
 	}
 	public void Sleep() {
 		if (DayTimeController.self.SkipNight(2.5f))
@@ -383,40 +382,40 @@ public class PlayerInventoryInterface :
 	/// from the remainder.
 	/// </summary>
 	public void PickupBackpack(out int[] resource) {
-		int wat = 0;
-		int foo = 0;
-		int wod = 0;
-		int sto = 0;
-		int ral = 0;
+		int water = 0;
+		int food = 0;
+		int wood = 0;
+		int stone = 0;
+		int iron = 0;
 		
-		int pck = Random.Range(5, 30);
+		int left = Random.Range(5, 30);
 
-		wat = Mathf.Min(Random.Range(1, pck), 8);
-		pck -= wat;
-		if (pck > 0) {
-			foo = Mathf.Min(Random.Range(1, pck), 8);
-			pck -= foo;
-			if (pck > 0) {
-				wod = Mathf.Min(Random.Range(0, pck), 8);
-				pck -= wod;
-				if (pck > 0) {
-					sto = Mathf.Min(Random.Range(0, pck), 8);
-					pck -= sto;
-					if (pck > 0) {
-						ral = Mathf.Min(Random.Range(0, pck), 3);
+		water = Mathf.Min(Random.Range(1, left), 8);
+		left -= water;
+		if (left > 0) {
+			food = Mathf.Min(Random.Range(1, left), 8);
+			left -= food;
+			if (left > 0) {
+				wood = Mathf.Min(Random.Range(0, left), 8);
+				left -= wood;
+				if (left > 0) {
+					stone = Mathf.Min(Random.Range(0, left), 8);
+					left -= stone;
+					if (left > 0) {
+						iron = Mathf.Min(Random.Range(0, left), 3);
 					}
 				}
 			}
 		}
 		// Order is water, food, wood, stone, iron.
 		resource = new int[5] {
-			wat, foo, wod, sto, ral
+			water, food, wood, stone, iron
 		};
-		if (wat != 0) Water += wat;
-		if (foo != 0) Food += foo;
-		if (wod != 0) Wood += wod;
-		if (sto != 0) Stone += sto;
-		if (ral != 0) Iron += ral;
+		if (water != 0) Water += water;
+		if (food != 0) Food += food;
+		if (wood != 0) Wood += wood;
+		if (stone != 0) Stone += stone;
+		if (iron != 0) Iron += iron;
 	}
 	public void PickupBackpack() {
 		int[] tmp;
