@@ -23,7 +23,7 @@ public class GUIInteractibleItemDisplayer : MonoBehaviour {
 				description.gameObject.SetActive (true);
 
 				if (value is ResourceItem) {
-					if ((((ResourceItem)value)).Type == Inventory.Tool.Type.Axe) {
+					if (value.Type == Inventory.Tool.Type.Axe) {
 						text.text = "Tree.";
 						// Every non-spider item needs a GlowingModel. When out of range, only the
 						// heading stays visible.
@@ -54,8 +54,8 @@ public class GUIInteractibleItemDisplayer : MonoBehaviour {
 						if (value.GetComponent<GlowingModel> ().inRange) {
 						// This compares the hammer's level, whatever tool is selected, with the
 						// blockage level.
-						if (PlayerInventoryInterface.self [Inventory.Tool.Type.Hammer].Level < (value as BreakableItem).level) {
-							description.text = "You need hammer level " + (value as BreakableItem).level + " to break it";
+						if (PlayerInventoryInterface.self [Inventory.Tool.Type.Hammer].Level < value.level) {
+							description.text = "You need hammer level " + value.level + " to break it";
 						} else {
 							description.text = "Use hammer to break it";
 						}
