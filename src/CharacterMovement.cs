@@ -22,7 +22,7 @@ public class CharacterMovement : MonoBehaviour {
 	private float time;
 	public float viewTime;
 
-	private float zSpeed;
+	private float verticalSpeed;
 	public float gravity;
 
 	private void Awake () {
@@ -87,13 +87,13 @@ public class CharacterMovement : MonoBehaviour {
 
 		// Vertical speed builds up under gravity and is reset to zero while grounded, so falls
 		// don't start at a stored speed.
-		zSpeed -= gravity * Time.deltaTime;
+		verticalSpeed -= gravity * Time.deltaTime;
 		CharacterController cc = GetComponent<CharacterController> ();
-		cc.Move (Speed * (transform.rotation * new Vector3 (horz, 0f, vert)) + new Vector3 (0, zSpeed * Time.deltaTime, 0));
+		cc.Move (Speed * (transform.rotation * new Vector3 (horz, 0f, vert)) + new Vector3 (0, verticalSpeed * Time.deltaTime, 0));
 		if (cc.isGrounded) {
-			zSpeed = 0;
+			verticalSpeed = 0;
 			if (CnInputManager.GetButtonDown ("Jump"))
-				zSpeed = 10f;
+				verticalSpeed = 10f;
 		}
 	}
 }
