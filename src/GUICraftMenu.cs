@@ -30,7 +30,7 @@ public class GUICraftMenu : MonoBehaviour {
 		set {
 			Icon.sprite = ToolSprites [value];
 			type = (Inventory.Tool.Type)value;
-			switch ((Inventory.Tool.Type)value) {
+			switch (type) {
 			case Inventory.Tool.Type.Axe:
 			// Any unlisted type shows the axe text.
 			default:
@@ -51,14 +51,14 @@ public class GUICraftMenu : MonoBehaviour {
 			}
 			// Level 0 means the tool is not owned yet. Its UpgradeCost is shown as the craft cost
 			// for level 1.
-			if (PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Level == 0) {
+			if (PlayerInventoryInterface.self [type].Level == 0) {
 				dure.gameObject.SetActive (false);
 
 				upgradeButton.SetActive (false);
 				repairButton.SetActive (false);
 				craftButton.SetActive (true);
 
-				Inventory.GameResource[] cost = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].UpgradeCost;
+				Inventory.GameResource[] cost = PlayerInventoryInterface.self [type].UpgradeCost;
 				// The cost array must have at least one entry. Slots 1 and 2 are shown only when
 				// the entry exists and is non-zero.
 				ToolCost [0].text = cost [0].Value.ToString ();
@@ -73,17 +73,17 @@ public class GUICraftMenu : MonoBehaviour {
 				} else
 					ToolCost [2].SetActive (false);
 
-				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level 1";
-			} else if (PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Level < 5) {
+				this.ToolName.text = type.ToString () + ". Level 1";
+			} else if (PlayerInventoryInterface.self [type].Level < 5) {
 				dure.gameObject.SetActive (true);
-				dure.maxValue = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].MaxDurability;
-				this.dure.value = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Durability;
+				dure.maxValue = PlayerInventoryInterface.self [type].MaxDurability;
+				this.dure.value = PlayerInventoryInterface.self [type].Durability;
 
 				upgradeButton.SetActive (true);
 				repairButton.SetActive (true);
 				craftButton.SetActive (false);
 
-				Inventory.GameResource[] upgr = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].UpgradeCost;
+				Inventory.GameResource[] upgr = PlayerInventoryInterface.self [type].UpgradeCost;
 				ToolUpgrade [0].text = upgr [0].Value.ToString ();
 				if ((upgr.Length > 1) && (upgr [1].Value != 0)) {
 					this.ToolUpgrade [1].text = upgr [1].Value.ToString ();
@@ -96,7 +96,7 @@ public class GUICraftMenu : MonoBehaviour {
 				} else
 					ToolUpgrade [2].SetActive (false);
 
-				Inventory.GameResource[] fix = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].RepairCost;
+				Inventory.GameResource[] fix = PlayerInventoryInterface.self [type].RepairCost;
 				// At full durability the repair button is hidden and repair costs are left
 				// unchanged.
 				if (dure.maxValue == dure.value)
@@ -114,17 +114,17 @@ public class GUICraftMenu : MonoBehaviour {
 					} else
 						ToolRepair [2].SetActive (false);
 				}
-				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level " + PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Level.ToString ();
+				this.ToolName.text = type.ToString () + ". Level " + PlayerInventoryInterface.self [type].Level.ToString ();
 			} else {
 				dure.gameObject.SetActive (true);
-				dure.maxValue = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].MaxDurability;
-				this.dure.value = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].Durability;
+				dure.maxValue = PlayerInventoryInterface.self [type].MaxDurability;
+				this.dure.value = PlayerInventoryInterface.self [type].Durability;
 
 				upgradeButton.SetActive (false);
 				repairButton.SetActive (true);
 				craftButton.SetActive (false);
 
-				Inventory.GameResource[] fix = PlayerInventoryInterface.self [(Inventory.Tool.Type)value].RepairCost;
+				Inventory.GameResource[] fix = PlayerInventoryInterface.self [type].RepairCost;
 				if (dure.maxValue == dure.value)
 					this.repairButton.gameObject.SetActive (false);
 				else {
@@ -140,7 +140,7 @@ public class GUICraftMenu : MonoBehaviour {
 					} else
 						ToolRepair [2].SetActive (false);
 				}
-				this.ToolName.text = ((Inventory.Tool.Type)value).ToString () + ". Level 5";
+				this.ToolName.text = type.ToString () + ". Level 5";
 			}
 		}
 	}
@@ -152,7 +152,7 @@ public class GUICraftMenu : MonoBehaviour {
 		set {
 			IconItem.sprite = CraftableItemSprites [value];
 			typeItem = (Inventory.Misc.Type)value;
-			switch ((Inventory.Misc.Type)value) {
+			switch (typeItem) {
 			case Inventory.Misc.Type.Arrow:
 			default:
 				ItemInfo.text = "Arrows are the ammo for bow.";
@@ -161,10 +161,10 @@ public class GUICraftMenu : MonoBehaviour {
 				ItemInfo.text = "Planks are the material for building bridges.";
 				break;
 			}
-			ItemName.text = ((Inventory.Misc.Type)value).ToString ();
+			ItemName.text = typeItem.ToString ();
 			craftItemButton.SetActive (true);
 			// Item costs come from the item type, not from the player's inventory.
-			Inventory.GameResource[] cost = Inventory.InventoryExtensions.Cost ((Inventory.Misc.Type)value);
+			Inventory.GameResource[] cost = Inventory.InventoryExtensions.Cost (typeItem);
 			ItemCost [0].text = cost [0].Value.ToString ();
 			if ((cost.Length > 1) && (cost [1].Value != 0)) {
 				this.ItemCost [1].text = cost [1].Value.ToString ();
